@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+[CreateAssetMenu(fileName = "ResourcesData", menuName = "Data/ResourcesData")]
+public class ResourcesData : ScriptableObject
+{
+    public static ResourcesData instance;
+
+    public static ResourcesData Instance
+    {
+        get
+        {
+            // Loaded on first access; the asset must sit at Data/ResourcesData under a Resources
+            // folder, or Instance returns null.
+            if (instance == null)
+            {
+                instance = Resources.Load("Data/ResourcesData") as ResourcesData;
+            }
+
+            return instance;
+        }
+    }
+
+    [Header("Sounds")]
+    public AudioClip fireMachingunSoundClip;
+
+    public AudioClip fireTorpedoSoundClip;
+
+    [Header("Particles")] 
+    public GameObject machingunFire;
+    public GameObject torpedoFire;
+
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// The first instance survives scene loads. Later copies destroy their object.
+/// </summary>
+public abstract class Singleton<T> : MonoBehaviour where T : Singleton<T>
+{
+    public static T Instance { get; private set; }
+
+    protected virtual void Awake()
+    {
+        if (Instance == null)
+        {
+            Instance = (T)this;
+            DontDestroyOnLoad(gameObject);
+        }
+        else
+        {
+            Destroy(gameObject);
+        }
+    }
+}
