@@ -149,7 +149,7 @@ public class CrewMemberInfo : MonoBehaviour
                     break;
                 case CrewData.Bonus.BonusType.speed:
 
-                    currentSp = MenuManager.instance.bonusIcons[3];
+                    currentSp = MenuManager.instance.bonusIcons[1];
 
                     break;
                 default:

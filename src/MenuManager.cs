@@ -267,7 +267,7 @@ public class MenuManager : MonoBehaviour
             case GameMode.Tutorial:
 
 
-                SceneManager.LoadScene("Game");
+                SceneManager.LoadScene("tutor");
                 break;
             case GameMode.Missions:
 

@@ -196,7 +196,7 @@ public class MissionManager : MonoBehaviour
 	public void SpawnBots()
 	{
 		// Enemies chase the player ship, so it is added as a waypoint.
-		foreach(var enemy in currentGameMission.enemyTEamContainer)
+		foreach(Transform enemy in currentGameMission.enemyTEamContainer)
 		{
 			if(enemy.GetComponent<StatePatternEnemy> () == null) {
 				enemy.gameObject.AddComponent<StatePatternEnemy> ();
@@ -221,7 +221,7 @@ public class MissionManager : MonoBehaviour
 
 			SetWaitingBots(enemy.gameObject.GetComponent<StatePatternEnemy>());
 		}
-		foreach(var friend in currentGameMission.ourTeamContainer)
+		foreach(Transform friend in currentGameMission.ourTeamContainer)
 		{
 			// Unlike enemies, a friend that gets a new controller gets no fresh waypoint list
 			// here.
@@ -339,7 +339,7 @@ public class MissionManager : MonoBehaviour
 			EnemyShipDestroy += OnShipDestroy;
 			EnemyDefenceDestroy += OnDefenceDestroy;
 		}  
-		if(currentMission.missionType == Mission.MissionType.CheckPoints)
+		if(currentMission.missionType == Mission.MissionType.CheckAllPoint)
 		{
 			PointChecked += OnPointChecked;
 		}
@@ -403,7 +403,7 @@ public class MissionManager : MonoBehaviour
 	/// </summary>
 	private void ResetupWaypoints()
 	{
-		foreach(var friend in currentGameMission.ourTeamContainer)
+		foreach(Transform friend in currentGameMission.ourTeamContainer)
 		{
 			if(friend.GetComponent<StatePatternEnemy>() != null && gameMissions[DataContainer.instance.playerData.currentMission].targets.Count > 0)
 			friend.GetComponent<StatePatternEnemy>().wayPoints[0] = gameMissions[DataContainer.instance.playerData.currentMission].targets[0].transform ; 

@@ -62,8 +62,8 @@ public class WinScreen : MonoBehaviour
             case GameMode.Missions:
                 // Pays the mission reward once more for twice the total. The label counts to
                 // double.
-                DataContainer.instance.playerData.gold += DataContainer.instance.playerData.missionData.missions[DataContainer.instance.playerData.currentMission].reward;
-                reward = (int)DataContainer.instance.playerData.missionData.missions[DataContainer.instance.playerData.currentMission].reward * 2;
+                DataContainer.instance.playerData.gold += DataContainer.instance.playerData.missionData.missions[DataContainer.instance.playerData.currentMission - 1].reward;
+                reward = (int)DataContainer.instance.playerData.missionData.missions[DataContainer.instance.playerData.currentMission - 1].reward * 2;
                 break;
             case GameMode.Battlefield:
                 // Battlefield adds 60 and shows 120.

@@ -1,0 +1,7 @@
+public enum BattleFieldType
+{
+    One,
+    Two,
+    Three,
+    Four
+}

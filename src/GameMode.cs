@@ -1,0 +1,7 @@
+public enum GameMode
+{
+    Tutorial,
+    Missions,
+    Battlefield,
+    Multiplayer
+}
