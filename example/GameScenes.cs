@@ -188,7 +188,8 @@ namespace Example
             dashboard.repairButton = Btn("repairButton", dashboard.transform);
             var drag = Obj("UIDragController", canvas).Add<UIDragController>();
             drag.sensitivity = 1;
-            drag.gravity = 0.25f;
+            drag.gravity = 1;
+            drag.pressing = true;
             return (game, gui, hud);
         }
 

@@ -36,8 +36,9 @@ namespace Example
         /// <summary>Presses the active, interactable button of that name, then runs a frame.</summary>
         public static string Click(string name)
         {
-            var button = Named<Button>().FirstOrDefault(p => p.Key == name).Value;
-            if (button == null) return "no active button named " + name;
+            var buttons = Find<Button>(name);
+            if (buttons.Count != 1) return (buttons.Count == 0 ? "no active button named " : "more than one button named ") + name;
+            var button = buttons[0];
             if (!button.interactable || !button.enabled) return name + " is not interactable";
             button.onClick.Invoke();
             Engine.RunFrame();
@@ -84,6 +85,11 @@ namespace Example
             }
             return result;
         }
+
+        /// <summary>The active components of a kind whose path ends with the name given.</summary>
+        public static List<T> Find<T>(string name) where T : Behaviour =>
+            Engine.SceneObjects.Where(g => g.activeInHierarchy && g.GetComponent<T>() != null && EndsWith(Path(g), name))
+                .Select(g => g.GetComponent<T>()).ToList();
 
         static bool EndsWith(List<string> segments, string suffix) =>
             string.Join("/", segments) == suffix || string.Join("/", segments).EndsWith("/" + suffix);
