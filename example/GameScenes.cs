@@ -71,7 +71,7 @@ namespace Example
             else
             {
                 for (int i = 0; i < count; i++)
-                    mission.targets.Add(ShipAt(i, mission.enemyTEamContainer, new Vector3((i % 4 - 1.5f) * 30, 0, 150 + 15 * (i / 4)), 180));
+                    mission.targets.Add(ShipAt(i, mission.enemyTEamContainer, new Vector3((i % 4 - 1.5f) * 30, 0, 235 + 10 * (i / 4)), 180));
                 if (index == AllyMission) ShipAt(1, mission.ourTeamContainer, new Vector3(30, 0, 0), 0);
             }
             return mission;

@@ -12,9 +12,10 @@ public class GameShip : GameUnit
     public bool canControl = true;
     public float maxMovementSpeed;
     /// <summary>
-    /// The player's guns lock onto the nearest enemy within this distance.
+    /// The player's guns lock onto the nearest enemy within this distance, a little beyond the
+    /// bots' attack distance of 200.
     /// </summary>
-    public float fireDistance = 200;
+    public float fireDistance = 250;
 
     public IngameTankInfo ingameTankInfo;
     public TorpedoLauncher torpedoLauncher;
