@@ -77,7 +77,6 @@ namespace UnityEngine
     /// <summary>Plays nothing; remembers whether it plays.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool loop;
         public float pitch = 1;
         public bool isPlaying { get; private set; }
