@@ -69,7 +69,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             foreach (var mb in Behaviours().Where(b => b.on && !b.started)) { mb.started = true; Send(mb, "Start"); }
             Physics.Step();
-            foreach (var mb in Behaviours().Where(b => b.on && b.started)) if (mb.on && !mb.destroyed) Send(mb, "Update");
+            foreach (var mb in Behaviours().Where(b => b.started)) if (mb.on && !mb.destroyed) Send(mb, "Update");
             foreach (var inv in invokes.ToList())
             {
                 if (inv.owner.destroyed) invokes.Remove(inv);
@@ -105,7 +105,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<MonoBehaviour> Behaviours() =>
-            objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
         internal static void QueueDestroy(Object o) { if (o != null) toDestroy.Add(o); }
 
