@@ -189,7 +189,6 @@ namespace Example
             var drag = Obj("UIDragController", canvas).Add<UIDragController>();
             drag.sensitivity = 1;
             drag.gravity = 1;
-            drag.pressing = true;
             return (game, gui, hud);
         }
 

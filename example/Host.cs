@@ -1,4 +1,4 @@
-// The host's typed commands: show the screen, press a button, drag, wait.
+// The host's typed commands: show the screen, press a button, drag, release, wait.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +23,7 @@ namespace Example
                     case "show": return Show();
                     case "click": return Click(string.Join(" ", words.Skip(1)));
                     case "drag": return Drag(Number(words[1]), Number(words[2]));
+                    case "release": return Release();
                     case "wait": Engine.Run(Number(words[1])); return "waited " + words[1] + " s";
                     default: return "unknown command: " + words[0];
                 }
@@ -49,9 +50,20 @@ namespace Example
         {
             var handler = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().OfType<IDragHandler>().FirstOrDefault();
             if (handler == null) return "nothing to drag here";
+            (handler as IBeginDragHandler)?.OnBeginDrag(new PointerEventData());
             handler.OnDrag(new PointerEventData { delta = new Vector2(dx, dy) });
             Engine.RunFrame();
             return "dragged " + dx + " " + dy;
+        }
+
+        /// <summary>Lifts the finger from the drag area, then runs a frame.</summary>
+        public static string Release()
+        {
+            var handler = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().OfType<IEndDragHandler>().FirstOrDefault();
+            if (handler == null) return "nothing to release here";
+            handler.OnEndDrag(new PointerEventData());
+            Engine.RunFrame();
+            return "released";
         }
 
         public static string Show()

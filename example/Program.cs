@@ -11,7 +11,7 @@ namespace Example
             Scenes.Register();
             UnityEngine.Engine.LoadScene("Menu");
             UnityEngine.Engine.RunFrame();
-            Console.WriteLine("Warships. Commands: show, click NAME, drag DX DY, wait S, quit");
+            Console.WriteLine("Warships. Commands: show, click NAME, drag DX DY, release, wait S, quit");
             string line;
             while ((line = Console.ReadLine()) != null)
             {

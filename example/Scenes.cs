@@ -75,13 +75,9 @@ namespace Example
             Prepare(menu.prepare.transform).battleButton.onClick.AddListener(menu.ToGame);
             menu.multiPlayerScreen = Obj("multiPlayerScreen", canvas, false);
 
-            // The back buttons open the main screen; the garage, which CloseAll leaves open, closes too.
+            // The back buttons open the main screen.
             foreach (var screen in new[] { menu.missions, menu.battleField, menu.selectTrain, menu.upgrade, menu.prepare })
-                Btn("backButton", screen.transform).onClick.AddListener(() =>
-                {
-                    menu.selectTrain.SetActive(false);
-                    menu.OpenScreen(menu.mainScreen);
-                });
+                Btn("backButton", screen.transform).onClick.AddListener(() => menu.OpenScreen(menu.mainScreen));
 
             var spin = Obj("RewardSpin", canvas).Add<RewardSpinScript>();
             spin.spinWheelSetup = Resources.Load<SpinWheelSetup>("Data/SpinWheelSetup");

@@ -146,9 +146,8 @@ public class ChaseState : IEnemyState
 
         Debug.DrawRay(stateController.thisShip.fakeShootingPoint.transform.position, (chaseTarget.transform.position - stateController.thisShip.fakeShootingPoint.transform.position).normalized * stateController.attackDistance, Color.magenta);
 
-        // No maxDistance is given, so this ray is unbounded. Scaling the direction by
-        // attackDistance does not limit it.
-        if (chaseTarget != null && Physics.Raycast(stateController.thisShip.fakeShootingPoint.transform.position, (chaseTarget.transform.position - stateController.thisShip.fakeShootingPoint.transform.position).normalized * stateController.attackDistance, out hit))
+        // The ray is limited to attackDistance, as in AttackState, so a farther target is chased.
+        if (chaseTarget != null && Physics.Raycast(stateController.thisShip.fakeShootingPoint.transform.position, (chaseTarget.transform.position - stateController.thisShip.fakeShootingPoint.transform.position).normalized * stateController.attackDistance, out hit, stateController.attackDistance))
         {
             if (hit.collider.transform.GetComponentInParent<GameShip>() != null) return hit.collider.transform.GetComponentInParent<GameShip>() == chaseTarget;
         }

@@ -187,7 +187,8 @@ public class GameManager : MonoBehaviour
 
 			GuiManager.instance.reward.text = playerData.missionData.missions[playerData.currentMission-1].reward.ToString ();
 			playerData.gold += playerData.missionData.missions[playerData.currentMission-1].reward;
-			GuiManager.instance.winPopup.Open (true,true);
+			// After the last mission there is no next one to play or restart.
+			GuiManager.instance.winPopup.Open (playerData.currentMission!=playerData.missionData.missions.Length,playerData.currentMission!=playerData.missionData.missions.Length);
 			break;
 
 		case GameMode.Battlefield:

@@ -236,6 +236,10 @@ public class MenuManager : MonoBehaviour
         upgrade.SetActive(false);
 
         prepare.SetActive(false);
+
+        selectTrain.SetActive(false);
+
+        multiPlayerScreen.SetActive(false);
     }
 
     public void SetBfMode(BattleFieldType mode)

@@ -374,11 +374,10 @@ public class MissionManager : MonoBehaviour
 
 	private void OnDefenceDestroy(GameGroundBuilding destroyedSUnit)
 	{
-		// && binds tighter than ||, so in KillThemAllInTime any destroyed building counts,
-		// whatever its team.
+		// Only a building of another team counts, in either kill mission.
 		if(destroyedSUnit.team != GameManager.instance.playerShip.team && 
-			currentMission.missionType == Mission.MissionType.KillThemAll ||
-			currentMission.missionType == Mission.MissionType.KillThemAllInTime)
+			(currentMission.missionType == Mission.MissionType.KillThemAll ||
+			currentMission.missionType == Mission.MissionType.KillThemAllInTime))
 		{
 			TaskActionQuantity ++;
 			GameGroundBuilding destroyedS = null;
@@ -413,12 +412,11 @@ public class MissionManager : MonoBehaviour
 
 	private void OnShipDestroy(GameShip destroyedSUnit)
 	{
-		// As in OnDefenceDestroy, team is checked only for KillThemAll; timed and wave missions
-		// count every ship.
+		// As in OnDefenceDestroy, only a ship of another team counts.
 		if(destroyedSUnit.team != GameManager.instance.playerShip.team && 
-			currentMission.missionType == Mission.MissionType.KillThemAll ||
+			(currentMission.missionType == Mission.MissionType.KillThemAll ||
 			currentMission.missionType == Mission.MissionType.KillThemAllInTime ||
-			currentMission.missionType == Mission.MissionType.Waves)
+			currentMission.missionType == Mission.MissionType.Waves))
 		{
 			TaskActionQuantity ++;
 			GameShip destroyedS = null;
@@ -511,8 +509,7 @@ public class MissionManager : MonoBehaviour
 }
 
 	/// <summary>
-	/// Only the first target is compared, because the break runs on the first pass; checkpoints
-	/// must be reached in list order, or nothing is removed.
+	/// The point reached leaves the targets, in whatever order the points are reached.
 	/// </summary>
 	public void CheckPoint(GameGroundUnit checkedPoint)
 	{
@@ -526,12 +523,10 @@ public class MissionManager : MonoBehaviour
 			if (destroyedUnit == checkedPoint) 
 			{
 				destroyedS = destroyedUnit;
+				break;
 			}
-			break;
 		}
 		gameMissions [DataContainer.instance.playerData.currentMission].targets.Remove (destroyedS);
-		// The event is raised even when the point was not first in the list, so OnPointChecked
-		// still counts it.
 		PointChecked (checkedPoint);
 
 	}
@@ -546,15 +541,16 @@ public class MissionManager : MonoBehaviour
 
 	private void Update()
 	{
-		// Once time runs out, Lose is called again on every frame.
+		// The timer runs in every mode, but only a timed mission is lost when it runs out, and once.
 		if (_timer > 0.0f)
 		{
 			_timer -= Time.deltaTime;
 			timerLabel.text = FormatTime(_timer);
 		}
-		else
+		else if (currentMission != null && currentMission.missionType == Mission.MissionType.KillThemAllInTime)
 		{
 			GameManager.instance.Lose();
+			enabled = false;
 		}
 		ArrowControl ();
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class UIDragController : MonoBehaviour, IDragHandler
+public class UIDragController : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHandler
 {
 	#region Properties
 	internal float verticalInput;
@@ -52,13 +52,13 @@ public class UIDragController : MonoBehaviour, IDragHandler
 
 	public void OnBeginDrag(PointerEventData data)
 	{
-		pressing = false;
+		pressing = true;
 
 	}
 	
 	public void OnEndDrag(PointerEventData data)
 	{
-		pressing = true;
+		pressing = false;
 	}
 
 	#endregion

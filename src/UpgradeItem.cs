@@ -164,11 +164,11 @@ public class UpgradeItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Price grows by 20 per bought level; start price 100 at level 3 costs 160.
+    /// Price grows by the price step per bought level; start price 100 and step 20 at level 3 cost 160.
     /// </summary>
     private int GetPrice()
     {
-        return GetUpgradeStartPrice(type) + 20 * (GetUpgradeLevel(type, DataContainer.instance.playerData.currentPlayerShip));
+        return GetUpgradeStartPrice(type) + DataContainer.instance.playerData.upgradeData.upgradeSettings.First(x => x.upgradeType == type).upgradePriceStep * (GetUpgradeLevel(type, DataContainer.instance.playerData.currentPlayerShip));
 
     }
 
@@ -177,14 +177,14 @@ public class UpgradeItem : MonoBehaviour
         Debug.Log(type);
         Debug.Log(DataContainer.instance.playerData.currentPlayerShip);
 
-        // The button hides only once the level is above the max step count. Otherwise the label
-        // shows the next price.
-        if(GetUpgradeLevel(type,DataContainer.instance.playerData.currentPlayerShip) > GetUpgradeMaxSteps(type))
+        // The button hides once the level reaches the max step count. Otherwise it shows and the
+        // label shows the next price.
+        if(GetUpgradeLevel(type,DataContainer.instance.playerData.currentPlayerShip) >= GetUpgradeMaxSteps(type))
         {
             buyButton.gameObject.SetActive(false);
         }else
         {
-
+            buyButton.gameObject.SetActive(true);
        
             price_label.text = GetPrice().ToString();
 

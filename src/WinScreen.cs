@@ -26,6 +26,7 @@ public class WinScreen : MonoBehaviour
     public void OnEnable()
     {
         rewardClicked = false;
+        reward = 0;
         doubleRewardButton.gameObject.SetActive(true);
 
         // Cleared on each enable so listeners do not stack. The button shows only while a rewarded
@@ -52,6 +53,8 @@ public class WinScreen : MonoBehaviour
     [ContextMenu("Double reward")]
     void GiveReward()
     {
+        // Only an ad started by the double button pays.
+        if (!rewardClicked) return;
         // Unsubscribed here and on disable, so one ad pays once.
         MIBEVO_Show.IncentivizedComplited -= GiveReward;
 

@@ -94,13 +94,20 @@ public class BattleTests
         Assert.False(Game.Shown("nextButton"));
         foreach (var ship in ships.Skip(4)) ship.TakeDamage(10000);
         Engine.RunFrame();
-        Assert.True(Game.Shown("winPopup/menuButton"));
+        // The last mission has no next one.
+        Assert.True(Game.Shown("winPopup/menuButton") && !Game.Shown("nextButton"));
         Assert.Equal(900, Game.Data.gold);
     }
 
     [Fact]
-    public void ATimedMissionShowsItsTimerAndIsLostWhenItRunsOut()
+    public void ATimedMissionShowsItsTimerAndIsLostWhenItRunsOutButAnUntimedOneIsNot()
     {
+        Game.Start();
+        Game.StartMission(1);
+        foreach (var bot in Object.FindObjectsOfType<StatePatternEnemy>()) bot.passive = true;
+        Game.Wait(301);
+        Assert.False(Game.Shown("tryAgainButton"));
+
         Game.Start();
         Game.StartMission(2);
         foreach (var bot in Object.FindObjectsOfType<StatePatternEnemy>()) bot.passive = true;

@@ -26,7 +26,7 @@ public class MenuTests
             Assert.True(Game.Shown("garageButton"));
         }
         Game.Click("garageButton", "upgradeButton");
-        Assert.True(Game.Shown("armorUpgrade/buyButton"));
+        Assert.True(Game.Shown("armorUpgrade/buyButton") && !Game.Shown("tankName"));
         Game.Click("upgrade/backButton");
         Assert.False(Game.Shown("tankName") || Game.Shown("armorUpgrade/buyButton"));
         Game.Click("battlefieldButton", "one");
@@ -103,6 +103,16 @@ public class MenuTests
         Game.Click("armorUpgrade/buyButton");
         Assert.Equal(50, Game.Data.gold);
         Assert.Equal(1, Game.Data.shipData.ships[0].upgradeProgress[0].upgradeProgress);
+
+        // The last of the 20 levels hides the button; a ship below it shows the button again.
+        Game.Data.gold = 5000;
+        Game.Data.shipData.ships[0].upgradeProgress[0].upgradeProgress = 19;
+        Game.Click("upgrade/backButton", "garageButton", "upgradeButton", "armorUpgrade/buyButton");
+        Assert.False(Game.Shown("armorUpgrade/buyButton"));
+        Game.Click("upgrade/backButton", "garageButton");
+        Game.Click(Block("Novik") + "buyButton");
+        Game.Click(Block("Novik") + "upgradeButton");
+        Assert.True(Game.Shown("armorUpgrade/buyButton"));
     }
 
     [Fact]

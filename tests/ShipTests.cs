@@ -77,6 +77,13 @@ public class ShipTests
         Assert.Equal("attackState", state.curState);
         Assert.True(Game.Player.UnitStats.CurrentArmor < 500);
 
+        // A target seen beyond the attack distance is chased until it is in range.
+        Game.Player.transform.position = bot.transform.position + bot.transform.forward * 250;
+        Game.Wait(0.5f);
+        Assert.Equal("chaseState", state.curState);
+        Game.Wait(7);
+        Assert.True(Vector3.Distance(bot.transform.position, Game.Player.transform.position) < 220);
+
         // A sunk ship is marked destroyed; the bot's states drop it.
         Game.Player.IsDestroy = true;
         Game.Wait(1.5f);

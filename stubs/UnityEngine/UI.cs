@@ -52,6 +52,8 @@ namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
     public class PointerEventData
     {
