@@ -188,7 +188,8 @@ public class GameManager : MonoBehaviour
 			GuiManager.instance.reward.text = playerData.missionData.missions[playerData.currentMission-1].reward.ToString ();
 			playerData.gold += playerData.missionData.missions[playerData.currentMission-1].reward;
 			// After the last mission there is no next one to play or restart.
-			GuiManager.instance.winPopup.Open (playerData.currentMission!=playerData.missionData.missions.Length,playerData.currentMission!=playerData.missionData.missions.Length);
+			bool hasNext = playerData.currentMission!=playerData.missionData.missions.Length;
+			GuiManager.instance.winPopup.Open (hasNext,hasNext);
 			break;
 
 		case GameMode.Battlefield:

@@ -72,6 +72,11 @@ public class UpgradeItem : MonoBehaviour
         return DataContainer.instance.playerData.upgradeData.upgradeSettings.First(x => x.upgradeType == upgradeType).upgradeStartPrice;
     }
 
+    int GetUpgradePriceStep(UpgradeData.UpgradeSettings.UpgradeType upgradeType)
+    {
+        return DataContainer.instance.playerData.upgradeData.upgradeSettings.First(x => x.upgradeType == upgradeType).upgradePriceStep;
+    }
+
 
 
     ShipProps GetShipByName(string name)
@@ -168,7 +173,7 @@ public class UpgradeItem : MonoBehaviour
     /// </summary>
     private int GetPrice()
     {
-        return GetUpgradeStartPrice(type) + DataContainer.instance.playerData.upgradeData.upgradeSettings.First(x => x.upgradeType == type).upgradePriceStep * (GetUpgradeLevel(type, DataContainer.instance.playerData.currentPlayerShip));
+        return GetUpgradeStartPrice(type) + GetUpgradePriceStep(type) * (GetUpgradeLevel(type, DataContainer.instance.playerData.currentPlayerShip));
 
     }
 
