@@ -1,4 +1,4 @@
-// Jobs 13 to 15 and 19 to 22: the battles, started from the menu through the scenes the host builds.
+// The battles, started from the menu through the scenes the host builds.
 using System.Linq;
 using Example;
 using UnityEngine;

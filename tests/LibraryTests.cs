@@ -1,4 +1,4 @@
-// Jobs 24 and 25: the two-key lookup and the singleton that outlives a scene load.
+// The two-key lookup and the singleton that outlives a scene load.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 1 to 9 and 11: the menu, pressed as a player would through the scene the host builds.
+// The menu, pressed as a player would through the scene the host builds.
 using System.Linq;
 using Example;
 using UnityEngine;

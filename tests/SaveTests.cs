@@ -1,4 +1,4 @@
-// Job 12: progress survives a restart of the program.
+// Progress survives a restart of the program.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,4 @@
-// Jobs 16, 17, 18 and 23: the ship's controls, the bots, damage and the camera, in missions and
-// battles started from the menu.
+// The ship's controls, the bots, damage and the camera, in missions and battles started from the menu.
 using System.Linq;
 using Example;
 using UnityEngine;

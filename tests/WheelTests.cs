@@ -1,4 +1,4 @@
-// Job 10: the reward wheel, and the rule it picks prizes by.
+// The reward wheel, and the rule it picks prizes by.
 using System.Linq;
 using UnityEngine;
 using VALRABEX.Plugins.RewardSpin;
