@@ -42,7 +42,7 @@ public class ArmorIndicator : MonoBehaviour
         set
         {
             // Fill is value / MaxValue: 30 out of 120 fills a quarter.
-            indicator.fillAmount = (float)value / MaxValue;
+            indicator.fillAmount = value / MaxValue;
             _value = value;
         }
     }

@@ -37,7 +37,7 @@ public class ChaseState : IEnemyState
 
     void Move()
     {
-        bool pathResult = stateController.navigator.CalculatePath(chaseTarget.transform.position, stateController.nmp);
+        stateController.navigator.CalculatePath(chaseTarget.transform.position, stateController.nmp);
 
         // For turns sharper than 20 degrees, velocity is zeroed and GasInput is left unchanged, so
         // the ship turns before moving on.
@@ -89,8 +89,6 @@ public class ChaseState : IEnemyState
 
         while (i < stateController.nmp.corners.Length)
         {
-            float distanceleft = Vector3.Distance(stateController.nmp.corners[i], stateController.nmp.corners[i - 1]);
-
             point = Vector3.Lerp(stateController.nmp.corners[i], stateController.nmp.corners[i - 1], Time.deltaTime * 5);
 
             break;

@@ -279,10 +279,6 @@ public class MenuManager : MonoBehaviour
                 SceneManager.LoadScene("Game");
                 break;
             case GameMode.Battlefield:
-
-                int currLine = 0;
-                currLine = UnityEngine.Random.Range(0, playerData.missionData.missions.Length);
-
                 SceneManager.LoadScene("Game");
                 break;
             default:

@@ -80,7 +80,7 @@ public class PatrolState : IEnemyState
             Debug.DrawLine(stateController.nmp.corners[i], stateController.nmp.corners[i + 1], Color.red);
         }
 
-        bool pathResult = stateController.navigator.CalculatePath(stateController.wayPoints[nextWayPoint].position, stateController.nmp);
+        stateController.navigator.CalculatePath(stateController.wayPoints[nextWayPoint].position, stateController.nmp);
 
         if (stateController.debug)
             Debug.Log("MOOOOVE 1");
@@ -122,8 +122,6 @@ public class PatrolState : IEnemyState
 
         while (i < stateController.nmp.corners.Length)
         {
-            float distanceleft = Vector3.Distance(stateController.nmp.corners[i], stateController.nmp.corners[i - 1]);
-
             point = Vector3.Lerp(stateController.nmp.corners[i], stateController.nmp.corners[i - 1], Time.deltaTime * 5);
 
             break;

@@ -97,7 +97,7 @@ public class ShopBlock : MonoBehaviour
         upgradeButton.gameObject.SetActive(tank.unlock);
         buyButton.gameObject.SetActive(!tank.unlock);
         priceText.text = tank.price.ToString();
-        tankName.text = tank.shipName.ToString();
+        tankName.text = tank.shipName;
         shipImage.overrideSprite = tank.tankSprite;
 
         priceText.transform.parent.gameObject.SetActive(!tank.unlock);

@@ -73,7 +73,7 @@ public class TutorialManager : MonoBehaviour
     void InitEnemySHip()
     {
         enemyShip.gameObject.SetActive(true);
-        enemyShip.ingameTankInfo = Instantiate(GuiManager.instance.ingameTankInfoRight, GuiManager.instance.rightTeamContainer) as IngameTankInfo;
+        enemyShip.ingameTankInfo = Instantiate(GuiManager.instance.ingameTankInfoRight, GuiManager.instance.rightTeamContainer);
         // Fixed 170 armor. This is also the baseline the hit checks compare against.
         enemyShip.UnitStats.CurrentArmor = 170f;
         enemyShip.ingameTankInfo.Init(170f);
