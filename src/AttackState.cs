@@ -18,7 +18,7 @@ public class AttackState : IEnemyState
         stateController = statePatternEnemy;
     }
 
-    // all state functions are called at monobahaviour update
+    // all state functions are called at MonoBehaviour update
     public void UpdateState()
     {
         Attack();

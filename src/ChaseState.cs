@@ -19,7 +19,7 @@ public class ChaseState : IEnemyState
         stateController = statePatternEnemy;
     }
 
-    // all state functions are called at monobahaviour update
+    // all state functions are called at MonoBehaviour update
     public void UpdateState()
     {
         Chase();

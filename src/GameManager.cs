@@ -133,7 +133,7 @@ public class GameManager : MonoBehaviour
 			break;
 		}
 
-		//save data when Rester
+		//save data when Restart
 		DataContainer.instance.SaveData.Save ();
 	}
 

@@ -25,7 +25,7 @@ public class PatrolState : IEnemyState
         stateController = statePatternEnemy;
     }
 
-    // all state functions are called at monobahaviour update
+    // all state functions are called at MonoBehaviour update
     public void UpdateState()
     {
         Patrol();
