@@ -61,10 +61,10 @@ public class EarnButton : MonoBehaviour
     void OnDisable()
     {
         Debug.Log("DISABLE");
-        Unscribe();
+        Unsubscribe();
     }
 
-    public void Unscribe()
+    public void Unsubscribe()
     {
         Debug.Log("UNSCRIBE");
         GMHZ_Show.IncentivizedComplited -= GiveReward;
@@ -90,7 +90,7 @@ public class EarnButton : MonoBehaviour
         var spin_is_active = FindObjectOfType<RewardSpinScript>().rewardSpinUIHandler.gameObject.activeSelf;
         if (spin_is_active)
         {
-            Unscribe();
+            Unsubscribe();
             earnButton.interactable = false;
             earnImage.enabled = false;
             return;

@@ -17,7 +17,7 @@ public class GameGroundBuilding : GameUnit
     }
 
     [ContextMenu("TakeDamage")]
-    public void voidTest()
+    public void TakeTestDamage()
     {
         TakeDamage(10);
     }

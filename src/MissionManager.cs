@@ -372,26 +372,26 @@ public class MissionManager : MonoBehaviour
 		EnemyDefenceDestroy(defence);
 	}
 
-	private void OnDefenceDestroy(GameGroundBuilding destroyedSUnit)
+	private void OnDefenceDestroy(GameGroundBuilding destroyedBuilding)
 	{
 		// Only a building of another team counts, in either kill mission.
-		if(destroyedSUnit.team != GameManager.instance.playerShip.team && 
+		if(destroyedBuilding.team != GameManager.instance.playerShip.team && 
 			(currentMission.missionType == Mission.MissionType.KillThemAll ||
 			currentMission.missionType == Mission.MissionType.KillThemAllInTime))
 		{
 			TaskActionQuantity ++;
-			GameGroundBuilding destroyedS = null;
-			foreach (GameUnit destroyedUnit in gameMissions[DataContainer.instance.playerData.currentMission].targets) 
+			GameGroundBuilding destroyedTarget = null;
+			foreach (GameUnit target in gameMissions[DataContainer.instance.playerData.currentMission].targets) 
 			{
-				if (destroyedUnit is GameGroundBuilding && destroyedUnit == destroyedSUnit) 
+				if (target is GameGroundBuilding && target == destroyedBuilding) 
 				{
-					destroyedS = destroyedUnit as GameGroundBuilding;
+					destroyedTarget = target as GameGroundBuilding;
 					break;
 				}
 			}
 			// Removing the target moves the arrow and the friends' waypoints to the next one; a
 			// building not in targets makes this remove null, a no-op.
-			gameMissions [DataContainer.instance.playerData.currentMission].targets.Remove (destroyedS);
+			gameMissions [DataContainer.instance.playerData.currentMission].targets.Remove (destroyedTarget);
 			CheckTaskCompletion ();
 			ResetupWaypoints ();
 		}
@@ -410,26 +410,26 @@ public class MissionManager : MonoBehaviour
 		}
 	}
 
-	private void OnShipDestroy(GameShip destroyedSUnit)
+	private void OnShipDestroy(GameShip destroyedShip)
 	{
 		// As in OnDefenceDestroy, only a ship of another team counts.
-		if(destroyedSUnit.team != GameManager.instance.playerShip.team && 
+		if(destroyedShip.team != GameManager.instance.playerShip.team && 
 			(currentMission.missionType == Mission.MissionType.KillThemAll ||
 			currentMission.missionType == Mission.MissionType.KillThemAllInTime ||
 			currentMission.missionType == Mission.MissionType.Waves))
 		{
 			TaskActionQuantity ++;
-			GameShip destroyedS = null;
-			foreach (GameUnit destroyedUnit in gameMissions[DataContainer.instance.playerData.currentMission].targets) 
+			GameShip destroyedTarget = null;
+			foreach (GameUnit target in gameMissions[DataContainer.instance.playerData.currentMission].targets) 
 			{
-				if (destroyedUnit is GameShip && destroyedUnit == destroyedSUnit) 
+				if (target is GameShip && target == destroyedShip) 
 				{
-					destroyedS = destroyedUnit as GameShip;
+					destroyedTarget = target as GameShip;
 					break;
 				}
 
 			}
-			gameMissions [DataContainer.instance.playerData.currentMission].targets.Remove (destroyedS);
+			gameMissions [DataContainer.instance.playerData.currentMission].targets.Remove (destroyedTarget);
 
 			CheckTaskCompletion();
 
@@ -517,16 +517,16 @@ public class MissionManager : MonoBehaviour
 		{
 			return;
 		}
-		GameGroundUnit destroyedS = null;
-		foreach (GameGroundUnit destroyedUnit in gameMissions[DataContainer.instance.playerData.currentMission].targets) 
+		GameGroundUnit reachedPoint = null;
+		foreach (GameGroundUnit target in gameMissions[DataContainer.instance.playerData.currentMission].targets) 
 		{
-			if (destroyedUnit == checkedPoint) 
+			if (target == checkedPoint) 
 			{
-				destroyedS = destroyedUnit;
+				reachedPoint = target;
 				break;
 			}
 		}
-		gameMissions [DataContainer.instance.playerData.currentMission].targets.Remove (destroyedS);
+		gameMissions [DataContainer.instance.playerData.currentMission].targets.Remove (reachedPoint);
 		PointChecked (checkedPoint);
 
 	}

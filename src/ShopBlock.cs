@@ -48,13 +48,13 @@ public class ShopBlock : MonoBehaviour
 
         upgradeButton.onClick.AddListener(() =>
         {
-            SelectTrain();
+            SelectShip();
             MenuManager.instance.OpenScreen(MenuManager.instance.upgrade);
         });
 
         selectButton.onClick.AddListener(() =>
         {
-            SelectTrain();
+            SelectShip();
         });
         UpdateHUDs();
 
@@ -85,13 +85,13 @@ public class ShopBlock : MonoBehaviour
         // armor plus 3 levels of 50 is 650, a full bar.
         float maxArmor = 650f;
         float maxDamageMachingun = 115f;
-        float maxDamageToredo = 450f;
+        float maxDamageTorpedo = 450f;
         float maxSpeed = 18f;
 
         armorInd.fillAmount = (tank.baseShipStats.baseArmor + GetUpgradeValue(UpgradeData.UpgradeSettings.UpgradeType.armor, tank)) / maxArmor;
         speedInd.fillAmount = (tank.baseShipStats.baseSpeed + GetUpgradeValue(UpgradeData.UpgradeSettings.UpgradeType.speed, tank)) / maxSpeed;
         damageMachingunInd.fillAmount = (tank.baseShipStats.baseDamageMachingun + GetUpgradeValue(UpgradeData.UpgradeSettings.UpgradeType.damageMachingun, tank)) / maxDamageMachingun;
-        damageToredoInd.fillAmount = (tank.baseShipStats.baseDamageTorpedo+ GetUpgradeValue(UpgradeData.UpgradeSettings.UpgradeType.damageTorpedo, tank)) / maxDamageToredo;
+        damageToredoInd.fillAmount = (tank.baseShipStats.baseDamageTorpedo+ GetUpgradeValue(UpgradeData.UpgradeSettings.UpgradeType.damageTorpedo, tank)) / maxDamageTorpedo;
 
         selectButton.enabled = tank.unlock;
         upgradeButton.gameObject.SetActive(tank.unlock);
@@ -120,23 +120,23 @@ public class ShopBlock : MonoBehaviour
         MenuManager.instance.UpdateGoldLabels();
         tank.unlock = true;
 
-        SelectTrain();
+        SelectShip();
         UpdateHUDs();
         // Saved after the gold and unlock change, so the purchase persists.
         DataContainer.instance.SaveData.Save();
 
     }
 
-    public void SelectTrain()
+    public void SelectShip()
     {
         // Clears the frame on every sibling entry so only one ship shows as selected.
         foreach (Transform t in this.transform.parent)
         {
-            ShopBlock blockTech = t.GetComponent<ShopBlock>();
+            ShopBlock block = t.GetComponent<ShopBlock>();
 
-            if (blockTech != null)
+            if (block != null)
             {
-                blockTech.selectFrame.gameObject.SetActive(false);
+                block.selectFrame.gameObject.SetActive(false);
             }
 
         }

@@ -21,7 +21,7 @@ public class TutorialManager : MonoBehaviour
     public SpawnPoint playerSpawnPoint;
     float enemyStartHealth;
 
-    bool mahinGunFire;
+    bool machinGunFire;
     bool torpedoHit;
     bool healSuccess;
 
@@ -35,7 +35,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        InitEnemySHip();
+        InitEnemyShip();
         PlayerSpawn();
 
         StartCoroutine(StartTutor());
@@ -70,7 +70,7 @@ public class TutorialManager : MonoBehaviour
         });
     }
 
-    void InitEnemySHip()
+    void InitEnemyShip()
     {
         enemyShip.gameObject.SetActive(true);
         enemyShip.ingameTankInfo = Instantiate(GuiManager.instance.ingameTankInfoRight, GuiManager.instance.rightTeamContainer);
@@ -120,7 +120,7 @@ public class TutorialManager : MonoBehaviour
         yield return 0;
         if (enemyShip.UnitStats.CurrentArmor < enemyStartHealth)
         {
-            mahinGunFire = true;
+            machinGunFire = true;
             machinGun.interactable = false;
             arrows[0].SetActive(false);
         }
@@ -163,7 +163,7 @@ public class TutorialManager : MonoBehaviour
 
 
         arrows[0].SetActive(true);
-        yield return new WaitUntil(() => mahinGunFire == true);
+        yield return new WaitUntil(() => machinGunFire == true);
         yield return new WaitForSeconds(1f);
         // The enemy fires a 100-damage torpedo before the repair step.
         EnemyShoot();
