@@ -181,14 +181,14 @@ public class GameManager : MonoBehaviour
 			// match, or progress skips a mission. With 5 missions, winning index 4 makes
 			// currentMission 5; nothing is unlocked and the reward comes from missions[4].
 			playerData.currentMission++;
+			// After the last mission there is no next one to unlock, play or restart.
+			bool hasNext = playerData.currentMission!=playerData.missionData.missions.Length;
 
-			if(playerData.currentMission!=playerData.missionData.missions.Length)
+			if(hasNext)
 				playerData.missionData.missions[playerData.currentMission].Unlock = true;
 
 			GuiManager.instance.reward.text = playerData.missionData.missions[playerData.currentMission-1].reward.ToString ();
 			playerData.gold += playerData.missionData.missions[playerData.currentMission-1].reward;
-			// After the last mission there is no next one to play or restart.
-			bool hasNext = playerData.currentMission!=playerData.missionData.missions.Length;
 			GuiManager.instance.winPopup.Open (hasNext,hasNext);
 			break;
 
